@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The game's texts by id, read from the text table.
+/// </summary>
+public class Language
+{
+    private static Language _instance;
+    public static Language instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = new Language();
+            }
+            return _instance;
+        }
+    }
+
+    private Dictionary<int, string> _texts = new Dictionary<int, string>();
+
+    private Language()
+    {
+        foreach (string[] row in ConfigTable.Rows("language"))
+        {
+            _texts[int.Parse(row[0])] = row[1];
+        }
+    }
+
+    public string GetText(int id)
+    {
+        return _texts[id];
+    }
+}
