@@ -78,7 +78,7 @@ public class MainPanel : MonoBehaviour
         if (dailyRes == 1)
         {
             giftBtn.GetComponent<Image>().color = Color.white;
-            giftBtn.GetComponentInChildren<Text>().color = Color.white;
+            giftBtn.GetComponentInChildren<Text>(true).color = Color.white;
 
             // _shownDailyPanel opens the daily panel automatically at most once per panel
             // lifetime, even though RefreshIcon runs again after leaving level select.
@@ -91,7 +91,7 @@ public class MainPanel : MonoBehaviour
         else if (dailyRes == 2)
         {
             giftBtn.GetComponent<Image>().color = Color.gray;
-            giftBtn.GetComponentInChildren<Text>().color = Color.gray;
+            giftBtn.GetComponentInChildren<Text>(true).color = Color.gray;
         }
 
         challengeGo.SetActive(!PlayerData.instance.newBie);

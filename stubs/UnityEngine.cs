@@ -95,8 +95,9 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
-        public T[] GetComponentsInChildren<T>() { return Tree(true).SelectMany(g => g.components.OfType<T>()).ToArray(); }
+        /// <summary>Unless includeInactive, inactive objects (this one too) are not searched.</summary>
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Tree(!includeInactive).SelectMany(g => g.components.OfType<T>()).ToArray(); }
 
         /// <summary>Calls the named method, public or not, on each behaviour of this object.</summary>
         public void SendMessage(string methodName, object value = null)
