@@ -129,7 +129,7 @@ public static class Scenes
         hud.spawnPool.prefabs.Add(Prefab("GoldEffect", typeof(Image)).transform);
         for (int i = 0; i < 3; i++) new GameObject("wind" + i).transform.SetParent(hud.windGo.transform);
         Hide(hud.pausePanel, hud.gameOverPanel, hud.settlement, hud.uiNewBiew, hud.effect, hud.countDown, hud.txtFloat);
-        Hide(hud.progressFlag.gameObject, hud.questTipGo, hud.infoProgressGo, hud.windGo, hud.rateGO);
+        Hide(hud.questTipGo, hud.infoProgressGo, hud.windGo, hud.rateGO);
         Hide(hud.uiNewBiew.rightGO, hud.uiNewBiew.leftGO, hud.uiNewBiew.rightRound, hud.uiNewBiew.leftRound);
 
         UIAdapater adapter = new GameObject("UIAdapater").AddComponent<UIAdapater>();

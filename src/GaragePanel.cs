@@ -40,8 +40,9 @@ public class GaragePanel : MonoBehaviour {
     void Refresh(int id) {
         // An id with no config leaves the panel unchanged, so Next/Prev past the ends do nothing;
         // _curId only moves on success.
-        _curVehicleCfg = VehicleManager.instance.GetVehicleInfo(id);
-        if (_curVehicleCfg != null) {
+        VehicleCfgInfo cfg = VehicleManager.instance.GetVehicleInfo(id);
+        if (cfg != null) {
+            _curVehicleCfg = cfg;
             _curId = id;
             uiSlider.SetIndex(_curId - 1);
             txtName.text = _curVehicleCfg.name;
