@@ -20,17 +20,7 @@ public class AdManager
     public const int FREE_GOLDS = 100;
 
     private static AdManager _instance;
-    public static AdManager instance
-    {
-        get
-        {
-            if (_instance == null)
-            {
-                _instance = new AdManager();
-            }
-            return _instance;
-        }
-    }
+    public static AdManager instance { get { return _instance ?? (_instance = new AdManager()); } }
 
     public IAd curAd = new AlneNorAd();
 

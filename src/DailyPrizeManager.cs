@@ -15,17 +15,7 @@ public class DailyPrizeItem
 public class DailyPrizeManager
 {
     private static DailyPrizeManager _instance;
-    public static DailyPrizeManager instance
-    {
-        get
-        {
-            if (_instance == null)
-            {
-                _instance = new DailyPrizeManager();
-            }
-            return _instance;
-        }
-    }
+    public static DailyPrizeManager instance { get { return _instance ?? (_instance = new DailyPrizeManager()); } }
 
     public List<DailyPrizeItem> dailyPrizeList = new List<DailyPrizeItem>();
     public Action onGetPrize;

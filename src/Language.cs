@@ -6,17 +6,7 @@ using System.Collections.Generic;
 public class Language
 {
     private static Language _instance;
-    public static Language instance
-    {
-        get
-        {
-            if (_instance == null)
-            {
-                _instance = new Language();
-            }
-            return _instance;
-        }
-    }
+    public static Language instance { get { return _instance ?? (_instance = new Language()); } }
 
     private Dictionary<int, string> _texts = new Dictionary<int, string>();
 

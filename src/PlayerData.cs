@@ -8,17 +8,7 @@ using UnityEngine;
 public class PlayerData
 {
     private static PlayerData _instance;
-    public static PlayerData instance
-    {
-        get
-        {
-            if (_instance == null)
-            {
-                _instance = new PlayerData();
-            }
-            return _instance;
-        }
-    }
+    public static PlayerData instance { get { return _instance ?? (_instance = new PlayerData()); } }
 
     public Action<int> onChangeGold;
     private int _gold;

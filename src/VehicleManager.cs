@@ -43,17 +43,7 @@ public class VehicleLevelUpInfo
 public class VehicleManager
 {
     private static VehicleManager _instance;
-    public static VehicleManager instance
-    {
-        get
-        {
-            if (_instance == null)
-            {
-                _instance = new VehicleManager();
-            }
-            return _instance;
-        }
-    }
+    public static VehicleManager instance { get { return _instance ?? (_instance = new VehicleManager()); } }
 
     private List<VehicleCfgInfo> _vehicles = new List<VehicleCfgInfo>();
     private List<VehicleLevelUpInfo> _levelUps = new List<VehicleLevelUpInfo>();

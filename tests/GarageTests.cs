@@ -33,6 +33,11 @@ public class GarageTests
 
         Game.Key(KeyCode.Escape);
         Assert.NotNull(Game.Find<MainPanel>());
+
+        typeof(PlayerData).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        Assert.Equal(340, PlayerData.instance.gold);
+        Assert.Equal(2, PlayerData.instance.curUseVehicle);
+        Assert.Equal(72, (int)PlayerData.instance.GetBoughtVehicle(2).attr[1]);
     }
 
     [Fact]

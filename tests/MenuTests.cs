@@ -13,14 +13,16 @@ public class MenuTests
         MainPanel main = Game.Find<MainPanel>();
         Assert.True(main.newBieArrow.activeSelf);
         Assert.False(main.giftBtn.activeSelf);
-        PlayerData.instance.gold = 70;
-        Assert.Equal("70", main.txtCoin.text);
+        PlayerData.instance.gold = 170;
+        Assert.Equal("170", main.txtCoin.text);
+        Assert.False(main.tipLevelUp.activeSelf);
 
         PlayerData.instance.newBie = false;
         main.ClickNext();
         Assert.False(main.giftBtn.activeSelf);
         Game.Key(KeyCode.Escape);
         Assert.True(main.giftBtn.activeSelf);
+        Assert.True(main.tipLevelUp.activeSelf);
         Assert.False(Game.Logged("Ad: exit game"));
         Game.Key(KeyCode.Escape);
         Assert.True(Game.Logged("Ad: exit game"));
