@@ -66,10 +66,12 @@ public class PartsTests
             Game.Fresh();
             Game.Load("Level");
             Transform trees = Game.Find<TreeSpawner>().transform;
-            List<Vector3> spots = Enumerable.Range(0, trees.childCount).Select(i => trees.GetChild(i).localPosition).ToList();
-            Assert.Equal(spots.Count, spots.Select(p => (p.x, p.z)).Distinct().Count());
-            Assert.All(spots, p => Assert.Contains(p.x, new[] { -7f, -3.5f, 0f, 3.5f }));
-            Assert.Equal(spots.Count(p => p.z > 0), spots.Count(p => p.z < 0));
+            List<Transform> spawned = Enumerable.Range(0, trees.childCount).Select(trees.GetChild).ToList();
+            Assert.Equal(spawned.Count, spawned.Select(t => (t.localPosition.x, t.localPosition.z)).Distinct().Count());
+            Assert.All(spawned, t => Assert.Contains(t.localPosition.x, new[] { -7f, -3.5f, 0f, 3.5f }));
+            // Trees and stones come in pairs, one a side; a house comes alone.
+            List<Transform> pairs = spawned.FindAll(t => t.name != "House(Clone)");
+            Assert.Equal(pairs.Count(t => t.localPosition.z > 0), pairs.Count(t => t.localPosition.z < 0));
         }
     }
 
