@@ -56,7 +56,7 @@ public static class Program
         }
     }
 
-    public static void Tap(string objectName, string method, string arg)
+    static void Tap(string objectName, string method, string arg)
     {
         GameObject go = PlayerLoop.roots.ToList().Select(g => Find(g, objectName)).FirstOrDefault(g => g != null)
             ?? throw new ArgumentException("no active object " + objectName);
