@@ -16,8 +16,7 @@ static class Game
     public static void Fresh(bool newBie = false)
     {
         PlayerPrefs.DeleteAll();
-        foreach (Type t in new[] { typeof(PlayerData), typeof(DailyPrizeManager), typeof(AdManager) })
-            t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Forget(typeof(PlayerData), typeof(DailyPrizeManager), typeof(AdManager));
         PlayerData.instance.newBie = newBie;
         GameStateManager.enableMusic = GameStateManager.enableSound = true;
         Time.timeScale = 1;
@@ -25,6 +24,13 @@ static class Game
         UISelectGarage.showStartInterstitial = true;
         Console.SetOut(log = new StringWriter());
         Scenes.Register();
+    }
+
+    /// <summary>Drops the singletons, as a restart would; the next use reads PlayerPrefs again.</summary>
+    public static void Forget(params Type[] singletons)
+    {
+        foreach (Type t in singletons)
+            t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     public static void Load(string scene, float seconds = 0.1f)

@@ -34,7 +34,7 @@ public class GarageTests
         Game.Key(KeyCode.Escape);
         Assert.NotNull(Game.Find<MainPanel>());
 
-        typeof(PlayerData).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        Game.Forget(typeof(PlayerData));
         Assert.Equal(340, PlayerData.instance.gold);
         Assert.Equal(2, PlayerData.instance.curUseVehicle);
         Assert.Equal(72, (int)PlayerData.instance.GetBoughtVehicle(2).attr[1]);
