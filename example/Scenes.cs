@@ -143,7 +143,5 @@ public static class Scenes
         trees.treePrefab = Prefab("Tree").transform;
         trees.stonePrefab = Prefab("Stone").transform;
         trees.housePrefab = Prefab("House").transform;
-        // Up to 11 pairs of trees, a pair of stones and a house a side stay within the 16 slots.
-        trees.maxTreeCount = 12;
     }
 }

@@ -379,7 +379,7 @@ public class HUD : MonoBehaviour {
     [ComBind]
     public void OnPlayVideo() {
         // Once the window has expired the video can no longer revive.
-        if (_stae== HUDState.ShowSettlement) {
+        if (_stae!= HUDState.ReviveTick) {
             return;
         }
         // Leaving ReviveTick stops Update from moving on to settlement while the video plays.

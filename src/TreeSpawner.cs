@@ -92,11 +92,13 @@ public class TreeSpawner : MonoBehaviour {
         // pos is computed but the slot from the table sets the final position; only y comes from
         // the argument.
         Vector3 pos = isRight? RandomRightPosition(y) : RandomLeftPosition(y);
+        // A side whose ROW*COL slots are all taken gets no more objects.
+        if ((isRight ? _rightPositionTable.Count : _leftPositionTable.Count) == 0) {
+            return null;
+        }
         Transform c = Instantiate(prefab) as Transform;
         c.parent = transform;
 
-        // Range on an empty table returns 0 and the index lookup then throws, so total spawns per
-        // side must stay within ROW*COL.
         int index = Random.Range(0, isRight ? _rightPositionTable.Count : _leftPositionTable.Count);
         Vector3 temp = isRight ? _rightPositionTable[index] : _leftPositionTable[index];
 

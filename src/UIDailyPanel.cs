@@ -101,7 +101,7 @@ public class UIDailyPanel : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.A))
+        if (Application.isEditor && Input.GetKeyDown(KeyCode.A))
         {
             PlayerPrefs.DeleteAll();
         }

@@ -130,7 +130,7 @@ public class UINewBie : MonoBehaviour
             }
         }
 
-        if (Input.GetKeyDown(KeyCode.Z))
+        if (_step == 0 && Input.GetKeyDown(KeyCode.Z))
         {
             _step = 1;
             animationTools.Trigger("Step3");

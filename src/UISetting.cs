@@ -24,18 +24,22 @@ public class UISetting : MonoBehaviour
         txtSound.text = GameStateManager.enableSound ? "ON" : "OFF";
         txtMusic.text = GameStateManager.enableMusic ? "ON" : "OFF";
 
-        // Select only moves UI focus to the toggle and does not change isOn.
+        // Select only moves UI focus to the toggle, so the stored mode also sets isOn.
         if (GameStateManager.controllerType == ControllerType.Drag)
         {
             touch.Select();
+            touch.isOn = true;
+            gravity.isOn = false;
         }
         else
         {
             gravity.Select();
+            gravity.isOn = true;
+            touch.isOn = false;
         }
 
-        // Fills the preview and text at start. It also writes controllerType from touch.isOn, so
-        // the toggle's state in the scene overrides the stored value.
+        // Fills the preview and text at start. It also writes controllerType back from touch.isOn,
+        // set above from the stored value.
         OnChangeTouchType(true);
     }
 

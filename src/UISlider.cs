@@ -30,7 +30,7 @@ public class UISlider : MonoBehaviour
     /// </summary>
     public void SetIndex(int idx)
     {
-        this._index = 0;
+        this._index = idx;
 
         for (int i = 0; i < imgPoints.Length; i++)
         {

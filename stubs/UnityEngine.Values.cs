@@ -63,6 +63,8 @@ namespace UnityEngine
     public static class Application
     {
         public static event Action quitting;
+        /// <summary>The game runs as a player build here, never in the editor.</summary>
+        public static bool isEditor { get { return false; } }
         public static void Quit() { if (quitting != null) quitting(); }
     }
 

@@ -19,6 +19,7 @@ static class Game
         Forget(typeof(PlayerData), typeof(DailyPrizeManager), typeof(AdManager));
         PlayerData.instance.newBie = newBie;
         GameStateManager.enableMusic = GameStateManager.enableSound = true;
+        GameStateManager.controllerType = ControllerType.Drag;
         Time.timeScale = 1;
         LevelManager.levelId = 1;
         UISelectGarage.showStartInterstitial = true;

@@ -85,6 +85,12 @@ public class MenuTests
         Assert.False(main.dailyPanel.activeSelf);
         Assert.Equal(Color.gray, main.giftBtn.GetComponent<Image>().color);
         Assert.Equal(2, DailyPrizeManager.instance.haveDailyPrize);
+
+        // The A key on the open panel keeps the player's saved data.
+        main.OpenDailyPanel();
+        Game.Key(KeyCode.A);
+        Game.Forget(typeof(DailyPrizeManager));
+        Assert.Equal(2, DailyPrizeManager.instance.haveDailyPrize);
     }
 
     [Fact]
@@ -114,8 +120,11 @@ public class MenuTests
         MusicManager music = Game.Find<MusicManager>();
         Assert.True(music.music.isPlaying);
         UISetting setting = Game.Find<UISetting>();
+        GameStateManager.controllerType = ControllerType.Gyroscope;
         Game.Find<MainPanel>().OpenSettingWnd();
         PlayerLoop.Step();
+        Assert.Equal(ControllerType.Gyroscope, GameStateManager.controllerType);
+        Assert.Same(setting.operationTypeSprites[1], setting.operationIcon.sprite);
         setting.OnToggleMusic();
         Assert.False(music.music.isPlaying);
         Assert.Equal("OFF", setting.txtMusic.text);
@@ -124,18 +133,18 @@ public class MenuTests
         setting.OnToggleSound();
         Assert.Equal("OFF", setting.txtSound.text);
 
-        setting.touch.isOn = false;
-        setting.OnChangeTouchType(false);
+        setting.touch.isOn = true;
+        setting.OnChangeTouchType(true);
         setting.OnSelect();
-        Assert.Same(setting.operationPreviewSprites[1], setting.operationPreview.sprite);
-        Assert.Same(setting.operationTypeSprites[1], setting.operationIcon.sprite);
-        Assert.Equal(Language.instance.GetText(55), setting.operationTxt.text);
+        Assert.Same(setting.operationPreviewSprites[0], setting.operationPreview.sprite);
+        Assert.Same(setting.operationTypeSprites[0], setting.operationIcon.sprite);
+        Assert.Equal(Language.instance.GetText(56), setting.operationTxt.text);
 
         HUD hud = Game.Race();
-        Assert.True(hud.tiltMode.activeSelf);
-        GameStateManager.controllerType = ControllerType.Drag;
         Assert.True(hud.touchMode.activeSelf);
-        Assert.False(hud.tiltMode.activeSelf);
+        GameStateManager.controllerType = ControllerType.Gyroscope;
+        Assert.True(hud.tiltMode.activeSelf);
+        Assert.False(hud.touchMode.activeSelf);
     }
 
     [Fact]

@@ -73,6 +73,15 @@ public class PartsTests
             List<Transform> pairs = spawned.FindAll(t => t.name != "House(Clone)");
             Assert.Equal(pairs.Count(t => t.localPosition.z > 0), pairs.Count(t => t.localPosition.z < 0));
         }
+        // More trees than slots fill each side's 16 slots.
+        Scene(() =>
+        {
+            TreeSpawner many = new GameObject("TreeSpawner").AddComponent<TreeSpawner>();
+            many.treePrefab = Scenes.Prefab("Tree").transform;
+            many.stonePrefab = Scenes.Prefab("Stone").transform;
+            many.minTreeCount = many.maxTreeCount = 100;
+        }, 0.1f);
+        Assert.Equal(32, Game.Find<TreeSpawner>().transform.childCount);
     }
 
     /// <summary>Builds a scene of the given objects, then runs it.</summary>
