@@ -18,7 +18,7 @@ public class HUD : MonoBehaviour {
         ShowSettlement,
     }
 
-    HUDState _stae;
+    HUDState _state;
 
     public Text txtSpeed;
     public Text txtTime;
@@ -128,20 +128,20 @@ public class HUD : MonoBehaviour {
 
         // The revive bar shrinks over 5 seconds; after 8 seconds without a video the state moves
         // to settlement.
-        if (_stae== HUDState.ReviveTick) {
+        if (_state== HUDState.ReviveTick) {
             float now = Time.time;
-            float m = now - _reviveStartTick;
-            if (m < 5) {
-                float z = m / 5;
-                // At m=2.5 the bar is half of 558, about 279 wide.
-                reciprocalBar.rectTransform.sizeDelta = Vector2.Lerp(new Vector2(558, 11), new Vector2(0, 11), z);
+            float elapsed = now - _reviveStartTick;
+            if (elapsed < 5) {
+                float ratio = elapsed / 5;
+                // At elapsed=2.5 the bar is half of 558, about 279 wide.
+                reciprocalBar.rectTransform.sizeDelta = Vector2.Lerp(new Vector2(558, 11), new Vector2(0, 11), ratio);
             }
-            else if(m>8) {
-                _stae = HUDState.ShowSettlement;
+            else if(elapsed>8) {
+                _state = HUDState.ShowSettlement;
             }
-        }else if (_stae == HUDState.ShowSettlement) {
+        }else if (_state == HUDState.ShowSettlement) {
             OnEnd();
-            _stae = HUDState.Default;
+            _state = HUDState.Default;
         }
     }
 
@@ -149,19 +149,19 @@ public class HUD : MonoBehaviour {
 
     public void UpdateCursor(float percent) {
         if (percent > 0) {
-            Vector2 posY = cursor.anchoredPosition;
+            Vector2 pos = cursor.anchoredPosition;
             float x = endFlag.anchoredPosition.x;
             // Maps 0..1 onto -x..x, the end flag's x marking the right edge; 0.5 puts the cursor
             // at the centre.
-            cursor.anchoredPosition = new Vector2(-x + (percent)*(x*2), posY.y);
+            cursor.anchoredPosition = new Vector2(-x + (percent)*(x*2), pos.y);
         }
     }
 
     private Vector2 Percent2Position(float percent) {
 
-        Vector2 y = cursor.anchoredPosition;
+        Vector2 pos = cursor.anchoredPosition;
         // Stage flags use a fixed span of -349..349, not the end flag position.
-        return new Vector2(-349 + percent * 698, y.y);
+        return new Vector2(-349 + percent * 698, pos.y);
     }
 
     public void InitProgress(bool visible ,List<float> stages=null) {
@@ -191,9 +191,9 @@ public class HUD : MonoBehaviour {
         }
     }
 
-    public void ShowExtraInfo(bool visible,string lable,string  content) {
+    public void ShowExtraInfo(bool visible,string label,string  content) {
         txtExtraLabel.gameObject.SetActive(visible);
-        txtExtraLabel.text = lable;
+        txtExtraLabel.text = label;
         txtExtra.text = content;
     }
 
@@ -373,17 +373,17 @@ public class HUD : MonoBehaviour {
 		gameOverPanel.gameObject.SetActive (true);
 		txtGameOverTitle.text =crash? Language.instance.GetText(50) : Language.instance.GetText(22) ;
         _reviveStartTick = Time.time;
-        _stae = HUDState.ReviveTick;
+        _state = HUDState.ReviveTick;
 	}
 
     [ComBind]
     public void OnPlayVideo() {
         // Once the window has expired the video can no longer revive.
-        if (_stae!= HUDState.ReviveTick) {
+        if (_state!= HUDState.ReviveTick) {
             return;
         }
         // Leaving ReviveTick stops Update from moving on to settlement while the video plays.
-        _stae = HUDState.Default;
+        _state = HUDState.Default;
         Debug.Log("+++222222222");
         StopCoroutine(InnerGameOver(BikeControlEx.instance.crash));
 		AdManager.instance.PlayVideo (AdManager.REVIVE_TYPE, delegate(int val) {
@@ -400,15 +400,15 @@ public class HUD : MonoBehaviour {
     [ComBind]
     public void OnEnd() {
         gameOverPanel.GetComponent<AnimationTools>().Trigger("Hide");
-        // idd set by Close hides the panel without showing settlement, and is cleared each time.
-        if (!idd){
+        // Close sets skipSettlement to hide the panel without settlement; it is cleared each time.
+        if (!skipSettlement){
             StartCoroutine(ShowSettlement(false));
         }
-        idd = false;
+        skipSettlement = false;
         
     }
 
-    public static  bool idd = false;
+    public static  bool skipSettlement = false;
 
 
 
@@ -462,8 +462,8 @@ public class HUD : MonoBehaviour {
 
     public void PlayCrashEffect() {
         effect.gameObject.SetActive(true);
-        int z = UnityEngine.Random.Range(0, crashSprites.Length);
-        effect.sprite = crashSprites[z];
+        int index = UnityEngine.Random.Range(0, crashSprites.Length);
+        effect.sprite = crashSprites[index];
     }
 
     public void PlayFloatEffect(int laneId) {
@@ -558,7 +558,7 @@ public class HUD : MonoBehaviour {
     }
 
     public void Close() {
-        idd = true;
+        skipSettlement = true;
         OnEnd();
     }
 }
