@@ -54,7 +54,7 @@ public class GaragePanel : MonoBehaviour {
                 btnBuyDot.SetActive(false);
                 _curVehicle = v;
                 for (int i = 0; i < 3; ++i) {
-                    attrBars[i].Show((int)v.attrLevel[i], _curVehicleCfg.startAttr[i], _curVehicleCfg.maxAttr[i]);
+                    attrBars[i].Show(v.attrLevel[i], _curVehicleCfg.startAttr[i], _curVehicleCfg.maxAttr[i]);
                 }
                 btnBuy.SetActive(false);
                 lockPanel.SetActive(false);
@@ -137,9 +137,8 @@ public class GaragePanel : MonoBehaviour {
     VehicleLevelUpInfo GetLevelUpInfo(VehicleAttr attr) {
         // attrLevel holds the current level; the lookup asks for level+1, and null means no
         // further upgrade exists.
-        int nextLevel = _curVehicle.attrLevel[(int)attr];
-        VehicleLevelUpInfo info =VehicleManager.instance.GetLevelUpInfo(_curVehicleCfg.id, nextLevel+1);
-        return info;
+        int curLevel = _curVehicle.attrLevel[(int)attr];
+        return VehicleManager.instance.GetLevelUpInfo(_curVehicleCfg.id, curLevel+1);
     }
 
     [ComBind]
@@ -156,7 +155,7 @@ public class GaragePanel : MonoBehaviour {
         _curVehicle.attrLevel[attrIndex]++;
         // Attribute grows linearly in ten steps: start 100, max 200, level 3 gives 100 + 100/10*3
         // = 130. Integer division truncates the step.
-        _curVehicle.attr[attrIndex] =  (CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)(_curVehicleCfg.startAttr[attrIndex] + (_curVehicleCfg.maxAttr[attrIndex]-_curVehicleCfg.startAttr[attrIndex])/10*_curVehicle.attrLevel[attrIndex]);
+        _curVehicle.attr[attrIndex] =  _curVehicleCfg.startAttr[attrIndex] + (_curVehicleCfg.maxAttr[attrIndex]-_curVehicleCfg.startAttr[attrIndex])/10*_curVehicle.attrLevel[attrIndex];
         PlayerData.instance.Save();
         Refresh(_curId);
     }

@@ -505,7 +505,7 @@ public class HUD : MonoBehaviour {
 
 
     void ScaleComplete() {
-        txtGold.transform.localScale = new Vector3(1, 1, 1); ;
+        txtGold.transform.localScale = Vector3.one;
     }
 
     void PlayFloatComplete() {
@@ -520,7 +520,7 @@ public class HUD : MonoBehaviour {
         if (active) {
             for (int i = 0; i < windGo.transform.childCount; i++) {
                 Transform trans = windGo.transform.GetChild(i);
-                trans.gameObject.SetActive(UnityEngine.Random.Range(0, 2) == 1 ? true : false);
+                trans.gameObject.SetActive(UnityEngine.Random.Range(0, 2) == 1);
             }
         }
     }
