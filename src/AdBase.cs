@@ -11,7 +11,7 @@ public class AdBase : IAd
     public bool enable { get; set; }
 
     #region IAd implementation
-    public void CallMethod(string name, params object[] agrus)
+    public void CallMethod(string name, params object[] args)
     {
 
     }

@@ -34,8 +34,8 @@ public class TreeSpawner : MonoBehaviour {
 
 
     void Start() {
-        int rowCount = ROW * COL;
-        for (int i = 0; i < rowCount; ++i) {
+        int slotCount = ROW * COL;
+        for (int i = 0; i < slotCount; ++i) {
             // Grid slots: x steps 14/ROW from -7 across the columns of i/COL, z steps 50/COL from
             // 13. With ROW=COL=4, i=5 gives x=-3.5, z=25.5.
             float x = _xOffset.x + (14f / ROW) *(i/COL);
@@ -45,12 +45,12 @@ public class TreeSpawner : MonoBehaviour {
             // count.
             _leftPositionTable.Add(new Vector3(x, 0.65f,-y));
         }
-        // Random.Range with ints excludes the max, so v is 8..24 with defaults; each pair only
+        // Random.Range with ints excludes the max, so treeCount is 8..24 with defaults; each pair only
         // spawns on a coin flip.
-        int v = Random.Range(minTreeCount, maxTreeCount);
+        int treeCount = Random.Range(minTreeCount, maxTreeCount);
 
-        GameObject[] arr = new GameObject[v*2];
-        for (int i=0; i< v; ++i) {
+        GameObject[] arr = new GameObject[treeCount*2];
+        for (int i=0; i< treeCount; ++i) {
             if (Random.Range(0, 2)==1) {
                 arr[i*2] = Spawn(true,treePrefab, 0.65f);
                 arr[i*2+1] = Spawn(false, treePrefab, 0.65f);
@@ -60,8 +60,8 @@ public class TreeSpawner : MonoBehaviour {
 
         // With min and max both 1, the int Range returns 1, so at most one pair of stones is
         // placed.
-        int cc = Random.Range(minStoneCount, maxStoneCount);
-        for (int i = 0; i < cc; ++i) {
+        int stoneCount = Random.Range(minStoneCount, maxStoneCount);
+        for (int i = 0; i < stoneCount; ++i) {
             if (Random.Range(0, 2) == 1) {
                 Spawn(true,stonePrefab,0);
                 Spawn(false,stonePrefab,0);
@@ -100,9 +100,9 @@ public class TreeSpawner : MonoBehaviour {
         c.parent = transform;
 
         int index = Random.Range(0, isRight ? _rightPositionTable.Count : _leftPositionTable.Count);
-        Vector3 temp = isRight ? _rightPositionTable[index] : _leftPositionTable[index];
+        Vector3 slot = isRight ? _rightPositionTable[index] : _leftPositionTable[index];
 
-        c.localPosition = new Vector3(temp.x, y, temp.z);
+        c.localPosition = new Vector3(slot.x, y, slot.z);
 
 
         if (isRight) {
